@@ -170,7 +170,7 @@ public class GameManager : MonoBehaviour {
 
 	/// <summary>
 	/// tableLevels[ID - 2] is the level before the current one. For example, ID 5 gives index 3,
-	/// which is level 4. This branch does not reload the scene.
+	/// which is level 4.
 	/// </summary>
 	public void PreviousLevel(){
 
@@ -178,8 +178,8 @@ public class GameManager : MonoBehaviour {
 		if(TableLevel.selectedLevel.ID > 1 && TableLevel.selectedLevel.ID <= LevelsTable.tableLevels.Count ){
             // get the initializaton info of the previous level from the csv file table
 			TableLevel.selectedLevel = LevelsTable.tableLevels[TableLevel.selectedLevel.ID-2];
-            // load the shape to fit in the game
-			LoadCurrentShape();
+            // reload the game scene, so Start loads the shape of that level
+			Application.LoadLevel(Scenes.gameScene);
 
 		}else {
             //play a sound to notify that the level is locked
