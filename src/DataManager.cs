@@ -11,6 +11,7 @@ using UnityEngine;
 public class DataManager : MonoBehaviour {
 	public static DataManager instance;
 	public List<WorldData> filterdWorldsData;//the data of every world
+	static readonly XmlSerializer serializer = new XmlSerializer(typeof(List<WorldData>));//reads and writes the saved file
 
 	void Awake () {
 		if (instance == null) {
@@ -31,7 +32,7 @@ public class DataManager : MonoBehaviour {
 	List<WorldData> LoadWorlds () {
 		if (File.Exists(FilePath())) {
 			using (FileStream stream = File.OpenRead(FilePath()))
-				return (List<WorldData>) new XmlSerializer(typeof(List<WorldData>)).Deserialize(stream);
+				return (List<WorldData>) serializer.Deserialize(stream);
 		}
 		List<WorldData> worldsData = new List<WorldData>();
 		foreach (World world in FindObjectsOfType(typeof(World))) {
@@ -45,7 +46,7 @@ public class DataManager : MonoBehaviour {
 
 	public void SaveWorlds (List<WorldData> worldsData) {
 		using (FileStream stream = File.Create(FilePath()))
-			new XmlSerializer(typeof(List<WorldData>)).Serialize(stream, worldsData);
+			serializer.Serialize(stream, worldsData);
 	}
 
 	public static WorldData FindWorldDataById (int id, List<WorldData> worldsData) {
