@@ -102,11 +102,10 @@ public static class Program {
 		Add<WelmeZoPrivacy>("Privacy", canvas.transform).privacyPanel = privacyPanel;
 	}
 
-	//the ads come before the canvas, so the banner is loaded before the canvas shows it
+	//the canvas comes before the ads: Unity fixes no order for the Starts of a scene
 	static void BuildFirstScene() {
-		Camera camera = BuildCamera();
+		BuildCanvas(BuildCamera());
 		Add<WelmeZoAdmob>("WelmeZoAdmob");
-		BuildCanvas(camera);
 		Add<DataManager>("DataManager");
 		World world = Add<World>("World");
 		world.ID = 1;

@@ -20,11 +20,7 @@ public class WelmeZoAdmob : Singleton<WelmeZoAdmob>, IAdBase, IBanner, IIntersti
 				if (instance != null) {
 						DontDestroyOnLoad(this.gameObject);
 				}
-		}
-
-		// Use this for initialization
-		void Start ()
-		{
+				// initialize here, as every Awake of a scene runs before any Start that shows the banner
 				init ();
 		}
 
@@ -51,7 +47,7 @@ public class WelmeZoAdmob : Singleton<WelmeZoAdmob>, IAdBase, IBanner, IIntersti
 
 		public void showBanner ()
 		{
-				// banner stays null until cacheBanner runs from Start.
+				// banner stays null until cacheBanner runs from Awake.
 				if (banner != null) {
 						banner.Show ();
 						Debug.Log("[WelmeZo - AdSystem: AdMob] showBanner");
