@@ -75,14 +75,13 @@ public class WelmeZoAdmob : Singleton<WelmeZoAdmob>, IAdBase, IBanner, IIntersti
 		
 		public void showInterstitial ()
 		{
-				// When no ad has loaded this does nothing and requests no new ad.
 				if (this.interstitial.IsLoaded ()) {
 						Debug.Log("[WelmeZo - AdSystem: AdMob] showInterstitial");
 						this.interstitial.Show ();
-						// Each shown interstitial is replaced by a new object with a fresh
-						// request, so the next ad starts loading straight away.
-						this.cacheInterstitial ();
 				}
+				// Each interstitial, shown or not loaded (say its load failed), is replaced by a
+				// new object with a fresh request, so the next ad starts loading straight away.
+				this.cacheInterstitial ();
 		}
 
 		public void notifyInterstitialOpened ()
@@ -99,6 +98,9 @@ public class WelmeZoAdmob : Singleton<WelmeZoAdmob>, IAdBase, IBanner, IIntersti
 		{
 				Debug.Log("[WelmeZo - AdSystem: AdMob] cacheInterstitial");
 
+				// release the ad this one replaces
+				if (this.interstitial != null)
+						this.interstitial.Destroy ();
 				this.interstitial = new InterstitialAd (interstitialId);
 				AdRequest request = new AdRequest.Builder ().Build ();
 				this.interstitial.LoadAd (request);

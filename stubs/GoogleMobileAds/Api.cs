@@ -65,5 +65,9 @@ namespace GoogleMobileAds.Api {
 			if (loaded) Debug.Log("interstitial shown: " + adUnitId);
 			loaded = false;
 		}
+
+		public void Destroy() {
+			loaded = false;
+		}
 	}
 }
