@@ -477,7 +477,7 @@ public class GameManager : MonoBehaviour {
         // The count goes 1, 2, 3. On the third win the ad shows and the count returns to 0.
         if (levelsPlayedNumber == 3)
         {
-            Singleton<WelmeZoAdmob>.Instance.showInterstitial();
+            Singleton<WelmeZoAdmob>.instance.showInterstitial();
             PlayerPrefs.SetInt("levelsPlayedNumber", 0);
         }
 

@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Base of a component that has one live object in the loaded scenes: instance and Instance both
-/// give it, found in the scenes on first use.
+/// Base of a component that has one live object in the loaded scenes: instance gives it, found in
+/// the scenes on first use.
 /// </summary>
 public class Singleton<T> : MonoBehaviour where T : MonoBehaviour {
 	static T liveInstance;//the object found, until it is destroyed
@@ -17,9 +17,5 @@ public class Singleton<T> : MonoBehaviour where T : MonoBehaviour {
 			}
 			return liveInstance;
 		}
-	}
-
-	public static T Instance {
-		get { return instance; }
 	}
 }

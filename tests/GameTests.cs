@@ -228,7 +228,7 @@ public class GameTests : IDisposable {
 
 	[Fact]
 	public void AdmobLoadsShowsAndRenewsItsAds() {
-		WelmeZoAdmob admob = Singleton<WelmeZoAdmob>.Instance;
+		WelmeZoAdmob admob = Singleton<WelmeZoAdmob>.instance;
 		Assert.True(output.ToString().IndexOf("banner hidden") < output.ToString().IndexOf("banner shown"));
 		Assert.True(admob.isInterstitialReady());
 		admob.hideBanner();
