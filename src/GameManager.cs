@@ -460,9 +460,7 @@ public class GameManager : MonoBehaviour {
             
         }
 
-        StarTimer starTimer = GameObject.Find("StarsTimerManager").GetComponent<StarTimer>();
-
-        starTimer.shouldStart = false;
+        GameObject.Find("StarsTimerManager").GetComponent<StarTimer>().shouldStart = false;
 
 
         print("You win...");
