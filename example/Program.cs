@@ -1,6 +1,6 @@
-// The start: does the engine's part for the game's scripts. It builds the scenes and the shape
-// prefabs in code, runs frames, and feeds pointer input and button presses typed on standard
-// input: down X Y, move X Y, up, wait S, press OBJECT METHOD.
+// Runs the game, doing the engine's part for the game's scripts. It builds the scenes and the
+// shape prefabs in code, runs frames, and feeds pointer input and button presses typed on
+// standard input: down X Y, move X Y, up, wait S, press OBJECT METHOD.
 using System;
 using System.Globalization;
 using System.Linq;

@@ -1,5 +1,5 @@
-// One test a job, then the rules the jobs rest on. The scenes are built by the example's
-// builders and driven by its commands, the way a player would.
+// One test for each thing a player does, then the rules those rest on. The scenes are built by
+// the example's builders and driven by its commands, the way a player would.
 using System;
 using System.IO;
 using System.Linq;
